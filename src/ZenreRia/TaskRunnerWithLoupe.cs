@@ -1,5 +1,4 @@
 using System;
-using Gibraltar.Agent;
 using Gibraltar.Agent.Metrics;
 
 namespace Privobex

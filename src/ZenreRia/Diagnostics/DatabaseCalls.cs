@@ -1,6 +1,5 @@
 using System;
 using Gibraltar.Agent.Metrics;
-using Privobex.Data;
 
 namespace Privobex.Data
 {
