@@ -32,7 +32,7 @@ namespace Gibraltar.Agent.Metrics
         {
             var properties = metricData.GetType().GetProperties();
             var instance = properties.FirstOrDefault(p => p.IsDefined(typeof(EventMetricInstanceNameAttribute)))?.GetValue(metricData);
-            var values = properties.Where(p => p.IsDefined(typeof(EventMetricValueAttribute))).Select(p => $"{p.GetCustomAttribute<EventMetricValueAttribute>().Name}={(p.GetValue(metricData) is Exception e ? e.Message : p.GetValue(metricData))}");
+            var values = properties.Where(p => p.IsDefined(typeof(EventMetricValueAttribute))).Select(p => $"{p.GetCustomAttribute<EventMetricValueAttribute>().Name}={(p.GetValue(metricData) switch { Exception e => e.Message, var value => value })}");
             Console.WriteLine($"Loupe metric {metricData.GetType().GetCustomAttribute<EventMetricAttribute>().Name} [{instance}] {string.Join("; ", values)}");
         }
     }
